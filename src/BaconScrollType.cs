@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public enum BaconScrollType
+{
+	vertical,
+	horizontal,
+	both ,
+}
