@@ -5,5 +5,5 @@ using UnityEngine;
 public class Bacon
 {
 	// The game's own screen, which touch positions are scaled to.
-	public static Rect screen = new Rect(0, 0, 320, 480);
+	public static Rect screen = new Rect { width = 320, height = 480 };
 }

@@ -21,7 +21,7 @@ namespace Boo.Lang.Runtime
 		{
 			if (toType.IsInstanceOfType(value)) return value;
 			if (toType == typeof(ICallable) && value is Delegate function) return new DelegateCallable(function);
-			throw new InvalidCastException($"Cannot coerce {value} to {toType}.");
+			throw new InvalidCastException();
 		}
 
 		class DelegateCallable(Delegate function) : ICallable

@@ -1,6 +1,5 @@
 // Plain stand-in for the Unity engine, which cannot run here: only the members that src/ and
-// example/ call. What the engine sets each frame (input, screen size, frame time) are plain
-// statics for the host to set.
+// example/ call. What the engine sets each frame are plain statics for the host to set.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,8 +22,7 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public float width, height;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -107,7 +105,6 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
 	}
 
 	public struct RaycastHit
@@ -119,7 +116,7 @@ namespace UnityEngine
 	public class Camera : Component
 	{
 		public Ray ScreenPointToRay(Vector3 point) =>
-			new Ray(transform.position + new Vector3(point.x - Screen.width / 2f, point.y - Screen.height / 2f, 0), new Vector3(0, 0, 1));
+			new Ray { origin = transform.position + new Vector3(point.x - Screen.width / 2f, point.y - Screen.height / 2f, 0), direction = new Vector3(0, 0, 1) };
 	}
 
 	public static class Physics
@@ -135,7 +132,7 @@ namespace UnityEngine
 				Vector3 to = obj.transform.position - ray.origin;
 				float along = Vector3.Dot(to, ray.direction), off = Vector3.Dot(to, to) - along * along;
 				float distance = along - (float)Math.Sqrt(sphere.radius * sphere.radius - off);
-				// A miss gives NaN, which fails the test below.
+				// A miss gives NaN.
 				if (distance >= 0 && distance <= maxDistance)
 				{
 					maxDistance = distance;

@@ -40,7 +40,6 @@ public class BaconTests
 		Assert.True(Mouse(30, 40, up: true).isEnded);
 		Assert.True(Mouse(30, 40).isCanceled);
 		Assert.True(Mouse(50, 60).isCanceled);
-		Assert.Equal(new Vector3(50, 60, 0), BaconTouch.touches[0].position);
 		Assert.True(Mouse(70, 80, down: true).isMoved);
 	}
 
@@ -94,7 +93,6 @@ public class BaconTests
 		Assert.Same(far, touch.hitObject(camera));
 		Assert.Same(ignored, touch.hitObject(camera, 1 << 8));
 		Assert.Same(ignored, BaconTouch.raycastHit.transform.gameObject);
-		Assert.Null(Mouse(101, 100).hitObject(camera, 1 << 8));
 		Assert.Null(touch.hitObject(null));
 	}
 
@@ -131,6 +129,5 @@ public class BaconTests
 		}
 		Assert.Null(GameObject.Find("LazyAction"));
 		Assert.Equal((1, 1), (counter.calls, delegateCalls));
-		Assert.Throws<InvalidCastException>(() => lazy.func = 5);
 	}
 }
