@@ -96,7 +96,7 @@ public class BaconTouch
 			{
 				// Movement without a held button keeps the Canceled phase but still updates the
 				// stored position.
-				if (is_touched) touches_[ 0 ].phase_ = TouchPhase.Moved;
+				if (is_touched && !touches_[ 0 ].isBegan) touches_[ 0 ].phase_ = TouchPhase.Moved;
 				last_mouse_position = Input.mousePosition;
 			}
 			else if (is_touched && touches_[ 0 ].is_touching) touches_[ 0 ].phase_ = TouchPhase.Stationary;
@@ -142,7 +142,7 @@ public class BaconTouch
 					continue;
 				}
 			}
-			if (touch.isEnded)
+			if (touch.isEnded || touch.isCanceled)
 			{
 				touch.is_touching = false;
 			}

@@ -40,7 +40,7 @@ public class BaconTests
 		Assert.True(Mouse(30, 40, up: true).isEnded);
 		Assert.True(Mouse(30, 40).isCanceled);
 		Assert.True(Mouse(50, 60).isCanceled);
-		Assert.True(Mouse(70, 80, down: true).isMoved);
+		Assert.True(Mouse(70, 80, down: true).isBegan);
 	}
 
 	[Fact]
@@ -66,6 +66,8 @@ public class BaconTests
 		Fingers((200, 200, TouchPhase.Moved), (300, 300, TouchPhase.Moved));
 		Assert.False(touches[0].isStarted || touches[1].isStarted);
 		Assert.Equal(new Vector3(50, 0, 0), touches[0].beganPosition);
+		Fingers((0, 0, TouchPhase.Canceled));
+		Assert.True(Fingers((0, 0, TouchPhase.Began))[0].isStarted);
 	}
 
 	[Fact]
