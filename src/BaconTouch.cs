@@ -150,13 +150,11 @@ public class BaconTouch
 	}
 	public GameObject hitObject(Camera camera)
 	{
-		var this_ = this;
-		return hitObject(camera, this_.position);
+		return hitObject(camera, position);
 	}
 	public GameObject hitObject(Camera camera, int mask)
 	{
-		var this_ = this;
-		return hitObject(camera, this_.position, mask);
+		return hitObject(camera, position, mask);
 	}
 	public static GameObject hitObject(Camera camera, Vector3 point)
 	{
