@@ -7,11 +7,11 @@ using Boo.Lang.Runtime;
 public class LazyAction : BaconMonoBehaviour
 {
 	protected float wait_timer = default(float);
-	protected ICallable act_func = null as ICallable;
+	protected ICallable act_func = null;
 	protected bool is_finished = default(bool);
 	public LazyAction()
 	{
-		act_func = null as ICallable;
+		act_func = null;
 	}
 	public object func
 	{
