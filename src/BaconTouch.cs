@@ -32,13 +32,11 @@ public class BaconTouch
 	protected static RaycastHit raycast_hit = default(RaycastHit);
 	public static void Copy(BaconTouch touch, BaconTouch original)
 	{
-		{
-			touch.phase_ = original.phase_;
-			touch.position_ = original.position_;
-			touch.is_touching = original.is_touching;
-			touch.is_started = original.is_started;
-			touch.beganPosition_ = original.beganPosition_;
-		}
+		touch.phase_ = original.phase_;
+		touch.position_ = original.position_;
+		touch.is_touching = original.is_touching;
+		touch.is_started = original.is_started;
+		touch.beganPosition_ = original.beganPosition_;
 	}
 	public static bool use_mouse => use_mouse_;
 	public static BaconTouch[] touches => touches_;
